@@ -75,7 +75,7 @@ namespace EcuStandIn
         public void Start(string port = "/dev/ttyUSB0")
         {
             Port = port;
-            string end = "/tmp/ecu-standin." + Process.GetCurrentProcess().Id;
+            string end = "/tmp/ecu-standin." + Guid.NewGuid().ToString("N");
             socat = Process.Start(new ProcessStartInfo("socat",
                 "pty,raw,echo=0,link=" + port + " pty,raw,echo=0,link=" + end) { UseShellExecute = false });
             for (int i = 0; i < 100 && !(File.Exists(port) && File.Exists(end)); i++) Thread.Sleep(50);
@@ -94,7 +94,11 @@ namespace EcuStandIn
         public void Dispose()
         {
             Stop();
-            if (socat != null && !socat.HasExited) socat.Kill();
+            if (socat == null) return;
+            // SIGTERM, so that socat removes its links.
+            Process.Start("kill", socat.Id.ToString()).WaitForExit();
+            socat.WaitForExit();
+            socat = null;
         }
 
         int Get()

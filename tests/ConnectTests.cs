@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using EcuStandIn;
 using WindowsFormsApplication1;
 using Xunit;
@@ -28,10 +30,28 @@ namespace EcuMonitor.Tests
                 Assert.Equal(125u, app.Get<Finjmapedit>("finjcorrmapedit").getmap(0, 0));
                 app.Tick(5);
                 Assert.Contains("回転数:3000 RPM", app.Text("textBox1"));
+                Assert.Contains(",3000,100,", File.ReadAllText(DateTime.Now.ToString("yyyyMMdd") + ".log"));
 
                 app.Click("button1_Click");
                 Assert.Equal("接続", app.Text("button1"));
                 Assert.False(app.Get<System.Windows.Forms.TextBox>("RevLimit").Enabled);
+            }
+        }
+
+        [Fact]
+        public void StoppedEcuTimesOutAndMissingPortIsReported()
+        {
+            using (var app = new App(new Ecu()))
+            {
+                app.Ecu.Stop();
+                app.Tick();
+                Assert.Contains("通信タイムアウト", app.Text("textBox2"));
+                Assert.Equal("接続", app.Text("button1"));
+
+                app.Ecu.Dispose();
+                app.Click("button1_Click");
+                Assert.Contains("通信ポートを開けなかった", app.Text("textBox2"));
+                Assert.Equal("接続", app.Text("button1"));
             }
         }
     }

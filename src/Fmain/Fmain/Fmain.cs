@@ -1077,6 +1077,7 @@ namespace WindowsFormsApplication1
                     MapReadCount[i, j] = 0;
                     finjmapedit.setcount(i, j, MapReadCount[i, j]);
                     fignmapedit.setcount(i, j, MapReadCount[i, j]);
+                    finjcorrmapedit.setcount(i, j, MapReadCount[i, j]);
                 }
             }
         }
