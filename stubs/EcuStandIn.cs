@@ -47,7 +47,7 @@ namespace EcuStandIn
         {
             for (int r = 0; r < 16; r++)
                 for (int a = 0; a < 25; a++)
-                    InjMap[r, a] = (ushort)(1000 + 50 * (240 - 10 * a));
+                    InjMap[r, a] = (ushort)(500 + 25 * (240 - 10 * a));
         }
 
         public void IgnDefaults()

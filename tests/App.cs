@@ -91,6 +91,7 @@ namespace EcuMonitor.Tests
         public void Dialog(string dialog, string path, string handler)
         {
             FileDialog d = Get<FileDialog>(dialog);
+            d.InitialDirectory = Dir;
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
@@ -108,6 +109,8 @@ namespace EcuMonitor.Tests
             Get<Timer>("timer1").Enabled = false;
             Main.Dispose();
             if (Ecu != null) Ecu.Dispose();
+            Environment.CurrentDirectory = Path.GetTempPath();
+            Directory.Delete(Dir, true);
         }
     }
 }

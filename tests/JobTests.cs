@@ -78,8 +78,8 @@ namespace EcuMonitor.Tests
                 }
                 Assert.Equal("7200", app.Text("RevLimit"));
                 Assert.DoesNotContain("O2センサー異常", app.Text("textBox1"));
-                Assert.Equal(13000u, app.Get<Finjmap>("finjmap").readmap(0, 0));
-                Assert.Equal(13000u, app.Get<Finjmapedit>("finjmapedit").getmap(0, 0));
+                Assert.Equal(6500u, app.Get<Finjmap>("finjmap").readmap(0, 0));
+                Assert.Equal(6500u, app.Get<Finjmapedit>("finjmapedit").getmap(0, 0));
                 Assert.Equal(0u, app.Get<Finjmapedit>("fignmapedit").getmap(0, 0));
                 Assert.Equal(147u, app.Get<Finjmapedit>("finjcorrmapedit").getmap(0, 0));
 
@@ -110,7 +110,7 @@ namespace EcuMonitor.Tests
             {
                 app.Click("button8_Click");
                 Assert.Contains("補正マップを読み込んでから噴射補正適用ボタンを押してください", app.Text("textBox2"));
-                Assert.Equal(13000, ecu.InjMap[4, 0]);
+                Assert.Equal(6500, ecu.InjMap[4, 0]);
 
                 app.Click("button6_Click");
                 app.Tick();
@@ -121,7 +121,7 @@ namespace EcuMonitor.Tests
                 Assert.Equal(Corrected(inj23, 90), ecu.InjMap[2, 3]);
                 Assert.Equal(Corrected(inj45, 110), ecu.InjMap[4, 5]);
                 Assert.Equal(5000, ecu.InjMap[4, 6]);
-                Assert.Equal(13000, ecu.InjMap[4, 0]);
+                Assert.Equal(6500, ecu.InjMap[4, 0]);
                 Assert.Equal(100, ecu.CompMap[2, 3]);
                 Assert.Equal(ecu.InjMap[4, 5], (int)app.Get<Finjmap>("finjmap").readmap(4, 5));
                 Assert.Equal(ecu.InjMap[4, 5], (int)app.Get<Finjmapedit>("finjmapedit").getmap(4, 5));
