@@ -31,6 +31,10 @@ namespace EcuMonitor.Tests
                 app.Tick(5);
                 Assert.Contains("回転数:3000 RPM", app.Text("textBox1"));
                 Assert.Contains(",3000,100,", File.ReadAllText(DateTime.Now.ToString("yyyyMMdd") + ".log"));
+                app.Get<System.Windows.Forms.TextBox>("disprate").Text = "5";
+                app.Get<System.Windows.Forms.TextBox>("disprate").Text = "11";
+                Assert.Equal("5", app.Text("disprate"));
+                Assert.Equal(5u, app.Get<uint>("DISPRATE"));
 
                 app.Click("button1_Click");
                 Assert.Equal("接続", app.Text("button1"));
