@@ -18,7 +18,7 @@ namespace EcuMonitor.Tests
         public readonly Ecu Ecu;
         public readonly string Dir;
 
-        public App(Ecu ecu = null, bool connect = true)
+        public App(Ecu ecu = null)
         {
             Dir = Path.Combine(Path.GetTempPath(), "ecutest-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Dir);
@@ -26,11 +26,7 @@ namespace EcuMonitor.Tests
             Ecu = ecu;
             if (Ecu != null) Ecu.Start(Port);
             Main = new Fmain();
-            if (Ecu != null && connect) Connect();
-        }
-
-        public void Connect()
-        {
+            if (Ecu == null) return;
             Get<ComboBox>("comboBox1").SelectedItem = Port;
             Click("button1_Click");
             Tick(5);
