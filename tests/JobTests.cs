@@ -135,6 +135,13 @@ namespace EcuMonitor.Tests
                 app.Tick();
                 Assert.Equal(Corrected(inj11, 80), ecu.InjMap[1, 1]);
                 Assert.Equal(100, ecu.CompMap[1, 1]);
+
+                // the ECU falls silent during an upload: the rest is skipped, not reported as done
+                ecu.Stop();
+                app.Get<Timer>("timer1").Enabled = false;
+                app.Dialog("openFileDialog1", Path.Combine(app.Dir, "fb.cmp"), "loadcompmapToolStripMenuItem_Click");
+                Assert.EndsWith("通信タイムアウト\r\n" + new string('.', 15), app.Text("textBox2"));
+                Assert.Equal("接続", app.Text("button1"));
             }
             using (var app = new App())
             {

@@ -46,6 +46,11 @@ namespace EcuMonitor.Tests
                 app.Dialog("openFileDialog1", Path.Combine(app.Dir, "map.ign"), "loadignmapToolStripMenuItem_Click");
                 Assert.Equal(1u * 37 * 27 % 50, app.Get<Finjmap>("fignmap").readmap(1, 2));
                 Assert.Equal(1u * 37 * 27 % 50, app.Get<Finjmapedit>("fignmapedit").getmap(1, 2));
+                // a load-correction map not yet read holds zeros: it saves and loads back
+                app.Dialog("saveFileDialog1", Path.Combine(app.Dir, "zero.cor"), "saveinjcorrmapToolStripMenuItem_Click");
+                Assert.Contains("/* 500*/   0,  0,", File.ReadAllText("zero.cor"));
+                app.Dialog("openFileDialog1", Path.Combine(app.Dir, "zero.cor"), "loadinjcorrToolStripMenuItem_Click");
+                Assert.Equal(255u, app.Get<Finjmap>("finjcorrmap").readmap(0, 0));
                 Assert.DoesNotContain("ファイルの内容がおかしいようです", app.Text("textBox2"));
 
                 File.WriteAllText("bad.ign", "1,2,x,4");

@@ -646,6 +646,7 @@ namespace WindowsFormsApplication1
         {
             uint buf;
 
+            if (!serialPort1.IsOpen) return;
             timer1.Enabled = false;
             serialPort1.DiscardInBuffer();
             putch(0x42);
@@ -675,6 +676,7 @@ namespace WindowsFormsApplication1
         {
             byte buf;
 
+            if (!serialPort1.IsOpen) return;
             timer1.Enabled = false;
             serialPort1.DiscardInBuffer();
             putch(0x43);
@@ -701,6 +703,7 @@ namespace WindowsFormsApplication1
         {
             byte buf;
 
+            if (!serialPort1.IsOpen) return;
             timer1.Enabled = false;
             serialPort1.DiscardInBuffer();
             putch(0x5a);
@@ -731,6 +734,7 @@ namespace WindowsFormsApplication1
         {
             byte buf;
 
+            if (!serialPort1.IsOpen) return;
             timer1.Enabled = false;
             serialPort1.DiscardInBuffer();
             putch(0x44);
@@ -758,6 +762,7 @@ namespace WindowsFormsApplication1
         {
             byte buf=0;
 
+            if (!serialPort1.IsOpen) return buf;
             timer1.Enabled = false;
             serialPort1.DiscardInBuffer();
             putch(command);
@@ -782,6 +787,7 @@ namespace WindowsFormsApplication1
         {
             UInt32 buf = 0;
 
+            if (!serialPort1.IsOpen) return buf;
             timer1.Enabled = false;
             serialPort1.DiscardInBuffer();
             putch(command);
@@ -1339,7 +1345,7 @@ namespace WindowsFormsApplication1
                     str += string.Format("/*{0,4:D}*/ ", (i + 1) * 500);
                     for (j = 0; j < 25; j++)
                     {
-                        str += string.Format("{0,3:D},", (byte)(14750 / finjcorrmapedit.getmap(i, j)));
+                        str += string.Format("{0,3:D},", finjcorrmapedit.getmap(i, j) == 0 ? 0 : (byte)(14750 / finjcorrmapedit.getmap(i, j)));
                     }
                     str += "\r\n";
                 }
@@ -1390,7 +1396,7 @@ namespace WindowsFormsApplication1
                             injmapput((byte)i, (byte)j, finjmap.readmap(i, j));
                         }
                     }
-                    puterr(" セット完了\r\n");
+                    if (serialPort1.IsOpen) puterr(" セット完了\r\n");
                     COMMAND = 0xaa;
                 }
             }
@@ -1437,7 +1443,7 @@ namespace WindowsFormsApplication1
                             ignmapput((byte)i, (byte)j,(byte)fignmap.readmap(i,j));
                         }
                     }
-                    puterr(" セット完了\r\n");
+                    if (serialPort1.IsOpen) puterr(" セット完了\r\n");
                     COMMAND = 0xaa;
                 }
             }
@@ -1482,7 +1488,7 @@ namespace WindowsFormsApplication1
                             injcompmapput((byte)i, (byte)j, InjCompMap[i, j]);
                         }
                     }
-                    puterr(" セット完了\r\n");
+                    if (serialPort1.IsOpen) puterr(" セット完了\r\n");
                     COMMAND = 0x04;
                 }
                 else
@@ -1522,8 +1528,9 @@ namespace WindowsFormsApplication1
                         for (j = 0; j < 25; j++)
                         {
                             val = Convert.ToUInt16(val_s[w]);
-                            finjcorrmap.setmap(i, j, (uint)(255 - 14750 / val));
-                            finjcorrmapedit.setmap(i, j, 14750 / val);
+                            if (val != 0) val = 14750 / val;
+                            finjcorrmap.setmap(i, j, (uint)(255 - val));
+                            finjcorrmapedit.setmap(i, j, val);
                             w++;
                         }
                     }
@@ -1544,7 +1551,7 @@ namespace WindowsFormsApplication1
                             injcorrmapput((byte)i, (byte)j, (byte)finjcorrmapedit.getmap(i, j));
                         }
                     }
-                    puterr(" セット完了\r\n");
+                    if (serialPort1.IsOpen) puterr(" セット完了\r\n");
                     COMMAND = 0xaa;
                 }
             }
