@@ -59,7 +59,7 @@ namespace WindowsFormsApplication1
             flogging.logenabled(false);
             parameterEnabled(false);
             timer1.Interval = 100;
-            timer1.Enabled = this.Enabled;
+            timer1.Enabled = true;
         }
 
         private void button1_Click(object sender, EventArgs e)
@@ -71,8 +71,8 @@ namespace WindowsFormsApplication1
                 serialPort1.DataBits = 8;
                 serialPort1.Parity = System.IO.Ports.Parity.None;
                 serialPort1.StopBits = System.IO.Ports.StopBits.One;
-                serialPort1.RtsEnable = this.Enabled;
-                serialPort1.DtrEnable = this.Enabled;
+                serialPort1.RtsEnable = true;
+                serialPort1.DtrEnable = true;
                 serialPort1.Handshake = System.IO.Ports.Handshake.None;
                 serialPort1.ReadTimeout = 800;
                 try
