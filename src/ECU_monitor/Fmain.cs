@@ -451,7 +451,7 @@ namespace WindowsFormsApplication1
                 }
                 if (finjcorrmapedit.changed)
                 {
-                    finjcorrmap.setmap(finjcorrmapedit.idx_r, finjcorrmapedit.idx_a,(uint)(255 - finjcorrmapedit.val));
+                    finjcorrmap.setmap(finjcorrmapedit.idx_r, finjcorrmapedit.idx_a,255 - finjcorrmapedit.val);
                     injcorrmapput((byte)finjcorrmapedit.idx_r, (byte)finjcorrmapedit.idx_a, (byte)finjcorrmapedit.val);
                     finjcorrmapedit.changed = false;
                 }
@@ -479,7 +479,7 @@ namespace WindowsFormsApplication1
                 }
                 if (finjcorrmapedit.changed)
                 {
-                    finjcorrmap.setmap(finjcorrmapedit.idx_r, finjcorrmapedit.idx_a, (uint)(255-finjcorrmapedit.val));
+                    finjcorrmap.setmap(finjcorrmapedit.idx_r, finjcorrmapedit.idx_a, 255-finjcorrmapedit.val);
                     finjcorrmapedit.changed = false;
                 }
                 if (finjcorrmap.Visible)
@@ -533,7 +533,7 @@ namespace WindowsFormsApplication1
                 {
                     tmp = (uint)((float)tmp * ((float)InjCompMap[r, a] / 100f));
                     InjCompMap[r, a] = 100;
-                    injcompmapput((byte)r,(byte)a,(byte)100);
+                    injcompmapput((byte)r,(byte)a,100);
                     finjmapedit.setmap(r, a, tmp);
                     finjmap.setmap(r, a, tmp);
                     injmapput((byte)r, (byte)a, tmp);
@@ -723,7 +723,7 @@ namespace WindowsFormsApplication1
                         buf = buff[0];
                         buf = (byte)(14750 / buf);
                         finjcorrmap.setmap(r, a, (byte)(255 - buf));
-                        finjcorrmapedit.setmap(r, a, (byte)buf);
+                        finjcorrmapedit.setmap(r, a, buf);
                         CONNECTED = true;
                     }
                 }
@@ -1529,7 +1529,7 @@ namespace WindowsFormsApplication1
                         {
                             val = Convert.ToUInt16(val_s[w]);
                             if (val != 0) val = 14750 / val;
-                            finjcorrmap.setmap(i, j, (uint)(255 - val));
+                            finjcorrmap.setmap(i, j, 255 - val);
                             finjcorrmapedit.setmap(i, j, val);
                             w++;
                         }

@@ -257,7 +257,7 @@ namespace WindowsFormsApplication1 {
             //文字とか。
             g3.DrawString("吸気量 " + air.ToString("D"), ft, System.Drawing.Brushes.Brown, 0, (float)air);
             g3.DrawString("噴射 " + inj.ToString("D"), ft, System.Drawing.Brushes.Red, 0, (float)(255 - (int)inj / 117));
-            g3.DrawString("BTDC " + ign.ToString("D"), ft, System.Drawing.Brushes.Orange, 0, (float)(int)(255 - ign * 5));
+            g3.DrawString("BTDC " + ign.ToString("D"), ft, System.Drawing.Brushes.Orange, 0, (float)(255 - (int)ign * 5));
             g3.DrawString("O2 " + o2.ToString("D"), ft, System.Drawing.Brushes.LightSeaGreen, 0, (float)(255 - (float)o2 / (60f / 255)));
             g3.DrawString("knock " + knock.ToString("D"), ft, System.Drawing.Brushes.Green, 0, (float)(255 - knock));
             g3.DrawString("水温 " + water_temp.ToString("D"), ft, System.Drawing.Brushes.Blue, 0, (float)(205 - water_temp));
@@ -265,7 +265,7 @@ namespace WindowsFormsApplication1 {
             g3.DrawString("油温 " + oil_temp.ToString("D"), ft, System.Drawing.Brushes.DimGray, 0, (float)(205 - oil_temp));
             g3.DrawString(speed.ToString("D") + " km/h", ft, System.Drawing.Brushes.OrangeRed, 0, 255 - speed);
             g3.DrawString(rpm.ToString("D") + " RPM", ft, System.Drawing.Brushes.Black, 0, (float)(255 - (int)rpm / 35));
-            label.MakeTransparent(System.Drawing.Color.White); ;///白地を別ピクチャーに。
+            label.MakeTransparent(System.Drawing.Color.White);//白地を別ピクチャーに。
             g1.DrawImage(img, 0, 0);//ログ描写。
             g1.DrawImage(label, 0, 0);//文字描写。
             pictureBox1.Image = screen;
