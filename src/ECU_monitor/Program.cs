@@ -229,7 +229,7 @@ namespace WindowsFormsApplication1 {
             System.Drawing.Font ft = new System.Drawing.Font("MS UI Gothic", 9, System.Drawing.FontStyle.Regular);
 
             g3.FillRectangle(System.Drawing.Brushes.White, 0, 0, 200, 480);//文字等をクリア。
-            g2.DrawImage(new System.Drawing.Bitmap(img), step, 0);//画像を右にスクロール。
+            using (System.Drawing.Bitmap copy = new System.Drawing.Bitmap(img)) g2.DrawImage(copy, step, 0);//画像を右にスクロール。
             //データをクリア。
             g2.FillRectangle(System.Drawing.Brushes.White, 0, 0, step, 480);
             //スクロールの線。
