@@ -231,6 +231,18 @@ namespace EcuMonitor.Tests
                 if (map == 0) Assert.Equal((uint)pattern(15, 24), app.Get<Finjmap>("finjmap").readmap(15, 24));
                 if (map == 1) Assert.Equal((uint)pattern(15, 24), app.Get<Finjmap>("fignmap").readmap(15, 24));
                 if (map == 2) Assert.Equal(125u, app.Get<Finjmapedit>("finjcorrmapedit").getmap(15, 24));
+
+                // a short file is reported, reaches not the ECU, and the views read its map back
+                File.WriteAllText("short" + file, string.Join(",", Enumerable.Repeat("120", 30)));
+                app.Dialog("openFileDialog1", Path.Combine(app.Dir, "short" + file), load);
+                Assert.Contains("ファイルの内容がおかしいようです", app.Text("textBox2"));
+                for (int r = 0; r < 16; r++)
+                    for (int a = 0; a < 25; a++)
+                        Assert.Equal(pattern(r, a), held(r, a));
+                app.Tick(5);
+                uint[] shown = { app.Get<Finjmap>("finjmap").readmap(0, 0), app.Get<Finjmap>("fignmap").readmap(0, 0),
+                                 app.Get<Finjmapedit>("finjcorrmapedit").getmap(0, 0), app.Get<byte[,]>("InjCompMap")[0, 0] };
+                Assert.Equal(map == 2 ? 147u : (uint)pattern(0, 0), shown[map]);
             }
         }
 

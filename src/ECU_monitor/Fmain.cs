@@ -1384,6 +1384,8 @@ namespace WindowsFormsApplication1
                 catch
                 {
                     puterr("ファイルの内容がおかしいようです\r\n");
+                    COMMAND = 0xaa;
+                    return;
                 }
                 if (CONNECTED)
                 {
@@ -1431,6 +1433,8 @@ namespace WindowsFormsApplication1
                 catch
                 {
                     puterr("ファイルの内容がおかしいようです\r\n");
+                    COMMAND = 0xaa;
+                    return;
                 }
                 if (CONNECTED)
                 {
@@ -1476,6 +1480,8 @@ namespace WindowsFormsApplication1
                 catch
                 {
                     puterr("ファイルの内容がおかしいようです\r\n");
+                    COMMAND = 0x04;
+                    return;
                 }
                 if (CONNECTED)
                 {
@@ -1539,6 +1545,8 @@ namespace WindowsFormsApplication1
                 catch
                 {
                     puterr("ファイルの内容がおかしいようです\r\n");
+                    COMMAND = 0xaa;
+                    return;
                 }
                 if (CONNECTED)
                 {
